@@ -22,8 +22,7 @@ public static class TestScene
 		manager.AddComponent<HUD>();
 
 		GameObject player = new GameObject("player");
-		player.AddComponent<CharacterController>();
-		Box(player, false, new Vector3(1, 2, 1), new Vector3(0, 1, 0));
+		Box<CharacterController>(player, false, new Vector3(1, 2, 1), new Vector3(0, 1, 0));
 		Camera camera = Make("camera", player.transform, new Vector3(0, 2, -10)).AddComponent<Camera>();
 		camera.backgroundColor = new Color(0.5f, 0.7f, 1);
 
@@ -82,7 +81,7 @@ public static class TestScene
 		GameObject deathEffect = Effect("death effect", Color.black);
 		GameObject shot = Shape("enemy shot", null, Vector3.zero, Color.red).gameObject;
 		Rigidbody shotBody = shot.AddComponent<Rigidbody>();
-		Box(shot, true, new Vector3(0.3f, 0.3f, 0.3f), Vector3.zero);
+		Box<Collider>(shot, true, new Vector3(0.3f, 0.3f, 0.3f), Vector3.zero);
 		shot.AddComponent<PlayerDamager>().hitPrefab = Effect("hit effect", Color.red);
 		shot.AddComponent<SelfDestructor>();
 		Engine.Prefab(shot);
@@ -91,7 +90,7 @@ public static class TestScene
 		}
 
 		GameObject ender = Make("game ender", null, new Vector3(40, 0, 0));
-		Box(ender, true, new Vector3(1, 20, 20), Vector3.zero);
+		Box<Collider>(ender, true, new Vector3(1, 20, 20), Vector3.zero);
 		ender.AddComponent<GameEnder>();
 
 		// Hoops from one side of the body to the other: one through a centre kept in front of the
@@ -121,9 +120,9 @@ public static class TestScene
 		return r;
 	}
 
-	private static void Box(GameObject aObject, bool aIsTrigger, Vector3 aSize, Vector3 aCenter)
+	private static void Box<T>(GameObject aObject, bool aIsTrigger, Vector3 aSize, Vector3 aCenter) where T : Collider, new()
 	{
-		Collider box = aObject.GetComponent<Collider>() ?? aObject.AddComponent<Collider>();
+		T box = aObject.AddComponent<T>();
 		box.isTrigger = aIsTrigger;
 		box.size = aSize;
 		box.center = aCenter;
@@ -143,7 +142,7 @@ public static class TestScene
 	private static StunAttackEffect Attack(string aName, ActionHeight aHeight, Color aColor)
 	{
 		GameObject effect = Effect(aName, aColor);
-		Box(effect, true, new Vector3(1.5f, 1.5f, 1.5f), Vector3.zero);
+		Box<Collider>(effect, true, new Vector3(1.5f, 1.5f, 1.5f), Vector3.zero);
 		StunAttackEffect attack = effect.AddComponent<StunAttackEffect>();
 		attack.attackHeight = aHeight;
 		attack.damage = 1;
@@ -155,7 +154,7 @@ public static class TestScene
 	{
 		GameObject pickup = Shape("arrow pickup", null, aPosition, Color.black).gameObject;
 		pickup.AddComponent<Rigidbody>();
-		Box(pickup, true, new Vector3(0.5f, 0.5f, 0.5f), new Vector3(0, 0.25f, 0));
+		Box<Collider>(pickup, true, new Vector3(0.5f, 0.5f, 0.5f), new Vector3(0, 0.25f, 0));
 		return pickup.AddComponent<ArrowPickup>();
 	}
 
@@ -166,7 +165,7 @@ public static class TestScene
 		// The chase force of 500 walks it at about 2 units a second.
 		body.mass = 50;
 		body.drag = 5;
-		Box(enemy, false, new Vector3(1, 2, 1), new Vector3(0, 1, 0));
+		Box<Collider>(enemy, false, new Vector3(1, 2, 1), new Vector3(0, 1, 0));
 
 		Attackable attackable = enemy.AddComponent<Attackable>();
 		EnemyMovement movement = enemy.AddComponent<EnemyMovement>();

@@ -51,6 +51,7 @@ namespace UnityEngine
 			unawakened.Clear();
 			unstarted.Clear();
 			destroys.Clear();
+			gui.Clear();
 			levels[aName]();
 		}
 

@@ -147,7 +147,6 @@ namespace UnityEngine
 		public Vector3 extents;
 
 		public Vector3 min { get { return center - extents; } }
-		public Vector3 max { get { return center + extents; } }
 	}
 
 	public struct Rect

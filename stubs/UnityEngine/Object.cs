@@ -75,7 +75,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Points each reference among the copies (fields and arrays) at the copy.
 		/// </summary>
-		internal virtual void PointAt(Dictionary<Object, Object> aCopies)
+		internal void PointAt(Dictionary<Object, Object> aCopies)
 		{
 			for (System.Type t = GetType(); t != typeof(Object); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {

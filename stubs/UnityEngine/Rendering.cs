@@ -138,7 +138,7 @@ namespace UnityEngine
 
 		internal override string Shown()
 		{
-			return "playing " + string.Join(", ", playing.Values);
+			return playing.Count == 0 ? null : "playing " + string.Join(", ", playing.Values);
 		}
 	}
 
