@@ -119,8 +119,9 @@ namespace UnityEngine
 			foreach (GameObject g in objects) {
 				List<string> shown = new List<string>();
 				foreach (Component c in g.components) {
-					if (c.Shown() != null) {
-						shown.Add(c.Shown());
+					string text = c.Shown();
+					if (text != null) {
+						shown.Add(text);
 					}
 				}
 				if (shown.Count > 0) {
