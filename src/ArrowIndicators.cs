@@ -46,5 +46,7 @@ public class ArrowIndicators : MonoBehaviour
 	{
 		pointedPickup = null;
 		isActivated = false;
+		leftRenderer.enabled = false;
+		rightRenderer.enabled = false;
 	}
 }

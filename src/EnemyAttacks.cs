@@ -72,5 +72,6 @@ public class EnemyAttacks : MonoBehaviour
 	{
 		// reset attack timer
 		nextAttackTime = Time.time + GetComponent<Attackable>().stunTime + secsBwAttacks;
+		warningRenderer.enabled = false;
 	}
 }

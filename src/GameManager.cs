@@ -72,10 +72,12 @@ public class GameManager : MonoBehaviour
 	public void SlowMoForSecs(float aSecs)
 	{
 		slowMoEnd = Time.time + aSecs;
-		Time.timeScale = 0.1f; // moves 10x slower
 		// Shrinks the physics step along with the time scale so physics stays smooth in slow
-		// motion.
-		Time.fixedDeltaTime *= 0.1f;
+		// motion; only once, when slow motion is not already on.
+		if (Time.timeScale == 1) {
+			Time.fixedDeltaTime *= 0.1f;
+		}
+		Time.timeScale = 0.1f; // moves 10x slower
 	}
 
 	public int ArrowAttackAtHeight(ActionHeight aHeight)

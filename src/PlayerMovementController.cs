@@ -45,11 +45,11 @@ public class PlayerMovementController : MonoBehaviour
 		}
 
 		// normal moving
-		Vector3 moveDelta = moveInputDir;
+		Vector3 moveDelta = moveInputDir * moveSpeed;
 		// Vertical speed drops by fallSpeed per second and never goes below -fallSpeed.
 		airYSpeed = Mathf.Max(-fallSpeed, airYSpeed - fallSpeed * Time.deltaTime);
-		moveDelta.y = airYSpeed * Time.deltaTime;
-		charController.Move(moveDelta * moveSpeed * Time.deltaTime);
+		moveDelta.y = airYSpeed;
+		charController.Move(moveDelta * Time.deltaTime);
 
 		// animating
 		animController.isRunning = (moveInputDir != Vector3.zero);

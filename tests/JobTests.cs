@@ -44,8 +44,11 @@ public class JobTests
 		Game.Load();
 		Game.Run("", 5);
 		Game.Run("jump");
-		Game.Run("", 150);
+		Game.Run("", 59);
 		Transform player = Game.Find("player").transform;
+		// A second at jumpSpeed 10, slowed by fallSpeed 5 a second, rises 7.5.
+		Assert.InRange(player.position.y, 7, 8);
+		Game.Run("", 91);
 		float y = player.position.y;
 		Assert.True(y > 0.2f);
 		Assert.True(Game.Find<Animation>("player").IsPlaying("jump"));
