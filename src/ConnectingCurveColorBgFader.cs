@@ -11,13 +11,13 @@ public class ConnectingCurveColorBgFader : MonoBehaviour
 
 	private bool isBg;
 
-	private Transform tr;
+	private Transform startTransform;
 
 	void Start ()
 	{
 		coloredLine = GetComponent<LineRenderer>();
 		isBg = false;
-		tr = GetComponent<ConnectingCurve>().startTransform;
+		startTransform = GetComponent<ConnectingCurve>().startTransform;
 	}
 
 	/// <summary>
@@ -27,7 +27,7 @@ public class ConnectingCurveColorBgFader : MonoBehaviour
 	{
 		// At z >= 0 the colours blend halfway toward the camera background. Example: black on a
 		// white background becomes mid grey.
-		if (tr.position.z >= 0) {
+		if (startTransform.position.z >= 0) {
 			if (!isBg) {
 				isBg = true;
 				Color bgColor = Camera.main.backgroundColor;

@@ -36,22 +36,22 @@ public class PlayerAnimationController : MonoBehaviour
 		anims.wrapMode = WrapMode.Loop;
 
 		string[] nonOverrideBodyAnims = new string[]{idleAnimName, runAnimName, jumpAnimName};
-		foreach (string spec in nonOverrideBodyAnims) {
-			anims[spec].layer = 0;
+		foreach (string animName in nonOverrideBodyAnims) {
+			anims[animName].layer = 0;
 		}
 		string[] overrideBodyAnims = new string[]{attackLowAnimName, attackMidAnimName, attackHighAnimName};
-		foreach (string spec in overrideBodyAnims) {
+		foreach (string animName in overrideBodyAnims) {
 			// Attacks share layer 0 with movement, so crossfading to one fades movement out.
-			anims[spec].layer = 0;
-			anims[spec].wrapMode = WrapMode.ClampForever;
+			anims[animName].layer = 0;
+			anims[animName].wrapMode = WrapMode.ClampForever;
 		}
 		string[] headAnims = new string[]{headIdleAnimName, headRunAnimName};
-		foreach (string spec in headAnims) {
+		foreach (string animName in headAnims) {
 			foreach (Transform t in headMixTransforms) {
 				// Head animations move only headMixTransforms and sit on layer 2, above the body.
-				anims[spec].AddMixingTransform(t);
+				anims[animName].AddMixingTransform(t);
 			}
-			anims[spec].layer = 2;
+			anims[animName].layer = 2;
 		}
 
 		anims.Play(idleAnimName);

@@ -33,10 +33,10 @@ public class StunAttackEffect : MonoBehaviour
 		rotatedForce.x = forwardForce;
 
 		// 防止直接碰到target才触发
-		float attackeeAbsorb = collider.bounds.extents.x;
+		float overlapRadius = collider.bounds.extents.x;
 		// OnTriggerEnter does not fire for colliders already overlapping at spawn, so these are
 		// handled here.
-		Collider[] frontColliders = Physics.OverlapSphere(transform.position, attackeeAbsorb);
+		Collider[] frontColliders = Physics.OverlapSphere(transform.position, overlapRadius);
 		foreach (Collider collider in frontColliders) {
 			HandleCollider(collider);
 		}
