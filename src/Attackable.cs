@@ -90,10 +90,8 @@ public class Attackable : MonoBehaviour
 
 		if (stunHealth <= 0 && !isDying) {
 			StunAtHeight(aAttackHeight);
-			rigidbody.AddForce(aForce);
-		} else {
-			rigidbody.AddForce(aForce);
 		}
+		rigidbody.AddForce(aForce);
 	}
 
 	public void HandleKillAttack(int aDamage)

@@ -77,7 +77,7 @@ public class PlayerActionController : MonoBehaviour
 		}
 
 		// The hit count label clears 1.5 s after an arrow is shot.
-		if (Time.time >= arrowHitCountClearTime && !(arrowHitCountLabel.text == string.Empty)) {
+		if (Time.time >= arrowHitCountClearTime && arrowHitCountLabel.text != string.Empty) {
 			arrowHitCountLabel.text = string.Empty;
 		}
 	}
