@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 每隔一定时间销毁自身, 销毁前会缩小图形
+/// Destroys itself after a set time, shrinking the graphic first.
 /// </summary>
 public class SelfDestructor : MonoBehaviour
 {

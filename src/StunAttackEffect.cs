@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 击中Attackable时, 播放Hit动画和, Attackee滑行一定距离并坠落
+/// Hits each Attackable it reaches once, with stun damage at its height and a push by its force.
 /// </summary>
 public class StunAttackEffect : MonoBehaviour
 {
@@ -32,7 +32,6 @@ public class StunAttackEffect : MonoBehaviour
 		rotatedForce = force;
 		rotatedForce.x = forwardForce;
 
-		// 防止直接碰到target才触发
 		float overlapRadius = collider.bounds.extents.x;
 		// OnTriggerEnter does not fire for colliders already overlapping at spawn, so these are
 		// handled here.
