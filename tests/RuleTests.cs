@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules and branches that the jobs rest on, in the scene "test".
+/// The rules and branches that play rests on, in the scene "test".
 /// </summary>
 public class RuleTests
 {

@@ -2,9 +2,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job, played through the scene "test" with typed words.
+/// One test for each thing the game does, played through the scene "test" with typed words.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
 	private static Vector3 Facing (string aName)
 	{
